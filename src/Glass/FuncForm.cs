@@ -1,4 +1,3 @@
-using Fenbevel;
 namespace Glass
 {
     /// <summary>

@@ -10,7 +10,6 @@ using Glass;
 
 
 
-using WindowsApplication1.ChatForm;
 
 namespace WindowsApplication1.UCControl
 {
@@ -124,7 +123,7 @@ namespace WindowsApplication1.UCControl
                 }
                 // When the text holds no separator, index [1] throws here and the catch block
                 // repeats the same checks using part [0] for the number test.
-                if (LanguageAction.IsNumeric.IsNumber(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[1]))
+                if (IsNumeric.IsNumber(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[1]))
                 {
                     _perlinechar = 45;
                 }
@@ -149,7 +148,7 @@ namespace WindowsApplication1.UCControl
             }
             catch (Exception)
             {
-                if (LanguageAction.IsNumeric.IsNumber(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]))
+                if (IsNumeric.IsNumber(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]))
                 {
                     _perlinechar = 45;
                 }
@@ -841,6 +840,7 @@ namespace WindowsApplication1.UCControl
         private void panel2_Paint(object sender, PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
+            DrawBackColor(graphics);
         }
         private void DrawBackColor(Graphics g)
         {

@@ -417,10 +417,10 @@ namespace WindowsApplication1.UCControl
             this.pictureBox2 = new PictureBox();
             this.panel2.SuspendLayout();
             this.panel1.SuspendLayout();
-            this.pictureBox1.BeginInit();
+            ((ISupportInitialize)this.pictureBox1).BeginInit();
             this.panel3.SuspendLayout();
-            this.picICO.BeginInit();
-            this.pictureBox2.BeginInit();
+            ((ISupportInitialize)this.picICO).BeginInit();
+            ((ISupportInitialize)this.pictureBox2).BeginInit();
             base.SuspendLayout();
             this.panel2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.panel2.BackColor = Color.Transparent;
@@ -548,11 +548,11 @@ namespace WindowsApplication1.UCControl
             this.panel2.PerformLayout();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
-            this.pictureBox1.EndInit();
+            ((ISupportInitialize)this.pictureBox1).EndInit();
             this.panel3.ResumeLayout(false);
             this.panel3.PerformLayout();
-            this.picICO.EndInit();
-            this.pictureBox2.EndInit();
+            ((ISupportInitialize)this.picICO).EndInit();
+            ((ISupportInitialize)this.pictureBox2).EndInit();
             base.ResumeLayout(false);
         }
 

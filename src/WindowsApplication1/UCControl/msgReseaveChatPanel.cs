@@ -971,8 +971,23 @@ namespace WindowsApplication1.UCControl
             DrawBackColor(g1);
         }
 
+        /// <summary>
+        /// Paints the bubble in reseaveColor behind the text boxes, with its pointer on the left
+        /// for received messages and on the right for sent ones.
+        /// </summary>
         private void DrawBackColor(Graphics g)
         {
+            int tmp = 4;
+            int tmpheight = 2;
+            Brush b = new SolidBrush(reseaveColor);
+            Point[] points = new Point[] { new Point(Width - tmp, tmpheight), new Point(Width - tmp, tmpheight * 4), new Point(Width, tmpheight * 2) };
+            if (msgtype == MsgType.Reseave)
+            {
+                points = new Point[] { new Point(0, tmpheight * 2), new Point(tmp, tmpheight), new Point(tmp, tmpheight * 4) };
+            }
+            g.FillRectangle(b, tmp, tmpheight / 2, Width - tmp * 2, panel2.Height - tmpheight);
+            g.FillRectangle(b, tmp * 3 / 2, 0, Width - tmp * 3, panel2.Height);
+            g.FillPolygon(b, points);
         }
         #endregion
 

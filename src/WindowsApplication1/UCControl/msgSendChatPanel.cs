@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using IMComm;
 using Glass;
-using IMComm.Config;
 using IMComm.LanguageAction;
 
 namespace WindowsApplication1.UCControl
@@ -708,9 +707,9 @@ namespace WindowsApplication1.UCControl
                     {
                         size.Width = size2.Width + 10;
                     }
-                    // The returned size is always the second part's measurement, because size2
-                    // replaces size after the width comparison.
-                    size = size2;
+                    // The width is the wider part's, plus 10 when the second part is wider, and the
+                    // height is the sum of both parts.
+                    size.Height += size2.Height;
                 }
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
