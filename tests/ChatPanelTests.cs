@@ -55,6 +55,10 @@ namespace Tests
 
             fileSendChatPanel file = new fileSendChatPanel(500, MsgType.msg, null, "我", null, "收到" + Sep + "Got it", F);
             Assert.Equal(new[] { "收到", "Got it" }, Texts(file));
+            // One part that wraps: the bubble grows to hold it below its 10 px top margin.
+            fileSendChatPanel wrapped = new fileSendChatPanel(500, MsgType.msg, null, "我", null, string.Join(" ", Enumerable.Repeat(english, 4)), F);
+            TextBox text = Ui.Field<Panel>(wrapped, "panel2").Controls.OfType<TextBox>().Single();
+            Assert.Equal(text.Height + 20, Ui.Field<Panel>(wrapped, "panel2").Height);
         }
 
         [Fact]
@@ -76,8 +80,11 @@ namespace Tests
             Assert.Equal(Color.White.ToArgb(), Bubble(plain).ToArgb());
             Assert.Equal(Color.FromArgb(202, 207, 212).ToArgb(), Bubble(avatar).ToArgb());
 
-            ReseaveChatPanel blank = new ReseaveChatPanel(500, MsgType.Reseave, null, "王五", null, " " + Sep + " ", F);
-            Assert.Equal(new Size(5, 20), Ui.Field<Panel>(blank, "panel2").Controls.OfType<TextBox>().Single().Size);
+            foreach (string text in new[] { " " + Sep + " ", " " })
+            {
+                ReseaveChatPanel blank = new ReseaveChatPanel(500, MsgType.Reseave, null, "王五", null, text, F);
+                Assert.Equal(new Size(5, 20), Ui.Field<Panel>(blank, "panel2").Controls.OfType<TextBox>().Single().Size);
+            }
         }
 
         [Fact]
@@ -95,6 +102,7 @@ namespace Tests
             {
                 PictureBox pic = Ui.Field<PictureBox>(p, "pic");
                 Assert.Equal(new Size(100, 66), pic.Image.Size);
+                Assert.Equal(66, Ui.Field<Panel>(p, "panel2").Height);
                 Ui.Raise(pic, "OnClick", EventArgs.Empty);
             }
             Assert.Equal(new[] { "wangwu", "lisi" }, shown);
@@ -102,6 +110,14 @@ namespace Tests
             Bitmap full = Picture(300, 200);
             panel.showsuolietu(full);
             Assert.Same(full, Ui.Field<PictureBox>(panel, "pic").Image);
+
+            // A picture with a null text can be built with a font, in every panel that takes one.
+            msgSendChatPanel sent = new msgSendChatPanel(500, MsgType.TextType, null, "我", Picture(300, 300), null, F);
+            Assert.Equal(new Size(100, 100), Ui.Field<Panel>(sent, "panel2").Controls.OfType<PictureBox>().Single().Image.Size);
+            Assert.Equal(100, Ui.Field<Panel>(sent, "panel2").Height);
+            new ReseaveChatPanel(500, MsgType.Reseave, null, "王五", Picture(300, 200), null, F);
+            new msgReseaveChatPanel(500, MsgType.Reseave, null, "李四", Picture(300, 200), null, F);
+            new fileSendChatPanel(500, MsgType.msg, null, "我", Picture(300, 200), null, F);
         }
 
         [Fact]

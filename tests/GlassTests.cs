@@ -28,13 +28,13 @@ namespace Tests
                 Func("100", "交易终端",
                     Func("101", "行情信息", Func("10101", "实时行情"), Func("10102", "分时走势")),
                     Func("102", "交易委托", Func("10201", "买入委托")),
-                    Func("109", "", Func("10901", "持仓"))),
+                    Func("109", "", Func("10901", "持仓"), Func("10902", null))),
                 Func("900", "帮助"),
                 service,
                 hidden
             };
             File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "CustomMenu.Xml",
-                "<NewDataSet>" + Row("100", "8001") + Row("900", "9999") + Row("101", "8001") + Row("10101", "9999") + "</NewDataSet>");
+                "<NewDataSet>" + Row("100", "8001") + Row("900", "9999") + Row("101", "8001") + Row("10101", "9999") + Row("10102", "8001") + "</NewDataSet>");
             MenuCtrl menu = new MenuCtrl();
             menu.InitTree();
             return menu;
@@ -64,11 +64,11 @@ namespace Tests
             TreeView all = Ui.Field<TreeView>(menu, "tree_all");
             TreeView usr = Ui.Field<TreeView>(menu, "tree_usr");
 
-            Assert.Equal("101:行情信息:1(10101:实时行情:0,10102:分时走势:0),102:交易委托:2(10201:买入委托:0),109:109:1(10901:持仓:0),900:帮助:0", Shape(all.Nodes));
+            Assert.Equal("101:行情信息:1(10101:实时行情:0,10102:分时走势:0),102:交易委托:2(10201:买入委托:0),109:109:1(10901:持仓:0,10902:10902:0),900:帮助:0", Shape(all.Nodes));
             Assert.True(all.Nodes[1].NodeFont.Bold);
             Assert.False(all.Nodes[2].NodeFont.Bold);
-            // Top level by ID and operator (900 is another operator's), children by ID alone.
-            Assert.Equal("101:行情信息:1(10101:实时行情:0)", Shape(usr.Nodes));
+            // Entries by ID and operator: 900 and 10101 are another operator's.
+            Assert.Equal("101:行情信息:1(10102:分时走势:0)", Shape(usr.Nodes));
         }
 
         [Fact]

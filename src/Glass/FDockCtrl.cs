@@ -25,7 +25,8 @@ namespace Glass
         {
             Graphics g = e.Graphics;
             if (!_show) {
-                g.FillRectangle(new SolidBrush(Color.FromArgb(233,236,250)),  this.ClientRectangle);
+                using (SolidBrush back = new SolidBrush(Color.FromArgb(233,236,250)))
+                    g.FillRectangle(back,  this.ClientRectangle);
                 int h = (int)g.MeasureString("交易", this.Font).Height;
                 // The tab height is one sample-string line height times the label's character
                 // count, because the label is drawn vertically. For example, a 12-pixel line and
@@ -38,10 +39,13 @@ namespace Glass
                 _btnSize.Y = h + 1;
                 LinearGradientBrush lsb1 = new LinearGradientBrush(rc1, Color.FromArgb(207,207,207), Color.FromArgb(242, 242, 242), LinearGradientMode.Horizontal);
                 g.FillRectangle(lsb1, rc1);
-                g.DrawRectangle(new Pen(new SolidBrush(Color.Gray)), rc1);
+                g.DrawRectangle(Pens.Gray, rc1);
                 StringFormat sf = new StringFormat();
                 sf.FormatFlags = StringFormatFlags.DirectionVertical;
-                g.DrawString(dockLabel1.Text, this.Font, new SolidBrush(this.ForeColor), new Point(2, 2), sf);
+                using (SolidBrush fore = new SolidBrush(this.ForeColor))
+                    g.DrawString(dockLabel1.Text, this.Font, fore, new Point(2, 2), sf);
+                lsb1.Dispose();
+                sf.Dispose();
                 
             }
             base.OnPaint(e);

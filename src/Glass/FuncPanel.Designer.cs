@@ -17,6 +17,8 @@ namespace Glass
             {
                 components.Dispose();
             }
+            if (disposing)
+                _mutex.Close();
             base.Dispose(disposing);
         }
 

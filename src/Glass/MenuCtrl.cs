@@ -92,10 +92,9 @@ namespace Glass
                     {
                         if (isCustom)
                         {
-                            // Children are matched by ID alone, against rows of any operator.
-                            // Single quotes are doubled so the ID stays inside the filter literal,
-                            // and a null ID becomes an empty one.
-                            if (_dt.Select(string.Format("ID = '{0}'" , (descr.ID ?? "").Replace("'", "''"))).Length == 0)  
+                            // Children, like top-level entries, must match both the ID and the
+                            // current operator's ID. A null ID becomes an empty one.
+                            if (_dt.Rows.Find(new object[2] { descr.ID ?? "", Kingstar.Core.AuthorityService.UserToken.ID }) == null)  
                                 continue; //跳过不显示的记录
                         }
                     
@@ -106,55 +105,55 @@ namespace Glass
                         tn.Name = descr.ID;
                         tn.ImageIndex = 1;
                         tn.SelectedImageIndex = 1;
-                        if (descr.Name.Equals("行情信息"))
+                        if ("行情信息".Equals(descr.Name))
                         {
                             tn.ImageIndex = 1;
                             tn.SelectedImageIndex = 1;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F,FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("交易委托"))
+                        if ("交易委托".Equals(descr.Name))
                         {
                             tn.ImageIndex = 2;
                             tn.SelectedImageIndex = 2;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("资金划转"))
+                        if ("资金划转".Equals(descr.Name))
                         {
                             tn.ImageIndex = 3;
                             tn.SelectedImageIndex = 3;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("提货管理"))
+                        if ("提货管理".Equals(descr.Name))
                         {
                             tn.ImageIndex = 4;
                             tn.SelectedImageIndex = 4;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F,FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("交易查询"))
+                        if ("交易查询".Equals(descr.Name))
                         {
                             tn.ImageIndex = 5;
                             tn.SelectedImageIndex = 5;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold); ;
                         }
-                        if (descr.Name.Equals("风险预测"))
+                        if ("风险预测".Equals(descr.Name))
                         {
                             tn.ImageIndex = 6;
                             tn.SelectedImageIndex = 6;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("其它查询"))
+                        if ("其它查询".Equals(descr.Name))
                         {
                             tn.ImageIndex = 5;
                             tn.SelectedImageIndex = 5;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold); ;
                         }
-                        if (descr.Name.Equals("系统管理"))
+                        if ("系统管理".Equals(descr.Name))
                         {
                             tn.ImageIndex = 7;
                             tn.SelectedImageIndex = 7;
                             tn.NodeFont = new System.Drawing.Font("宋体", 10F, FontStyle.Bold);
                         }
-                        if (descr.Name.Equals("公告系统"))
+                        if ("公告系统".Equals(descr.Name))
                         {
                             tn.ImageIndex = 8;
                             tn.SelectedImageIndex = 8;

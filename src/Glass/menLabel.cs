@@ -25,6 +25,7 @@ namespace Glass
 				System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
 			gra.FillRectangle(brush,rect);
+			brush.Dispose();
 
 			if(Image!=null)
 			{
@@ -35,12 +36,13 @@ namespace Glass
 			}
 			// Text starts 10 px past the icon, or at 0 without one, so the width tally below runs
 			// 6 px short of where the text really ends.
-			gra.DrawString(Text,Font,new SolidBrush(ForeColor),new PointF(Image==null?0:Image.Width+10,(Height-gra.MeasureString(Text,Font).Height)/2));
+			using(SolidBrush fore=new SolidBrush(ForeColor))
+				gra.DrawString(Text,Font,fore,new PointF(Image==null?0:Image.Width+10,(Height-gra.MeasureString(Text,Font).Height)/2));
 			width+=(int)(8+gra.MeasureString(Text,Font).Width);
 
 
 
-			Pen p=new Pen(new SolidBrush(Color.White));
+			Pen p=Pens.White;
 			// The arrow needs about 10 px at the right edge; if text and icon leave less, painting
 			// stops here and the label shows no arrow.
 			if(width+10>this.ClientRectangle.Width)

@@ -111,7 +111,7 @@ namespace WindowsApplication1.UCControl
             ico = imgIco;
             imgContext = ImgThumbnail.GetThumbnail(_imgContext, 100, 100);
             username = name;
-            msgContext = context;
+            msgContext = context ?? "";
             try
             {
                 // More than two parts keeps only the first and third, so "a<sep>b<sep>c" becomes
@@ -241,6 +241,7 @@ namespace WindowsApplication1.UCControl
                     else {
                         ucwidth -= 20;
                     }
+                    txttmp.Dispose();
                 }
 
                 // ucwidth must be reduced before this call, because getSize wraps its measurement
@@ -349,16 +350,16 @@ namespace WindowsApplication1.UCControl
                     pic.Click += new EventHandler(pictureBox1_Click);
                     pic.Location = new Point(panel2.Width - imgContext.Width, 0);
                     
-                    panel2.Height = pic.Height;
+                    panel2.Height = imgContext.Height;
                     panel2.Controls.Add(pic);
                 }
                 else
                 {
                     string[] arraymsg = msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None);
 
-                    // With both parts blank, a 5×20 placeholder is shown. The early return skips
-                    // the final sizing and uses +70 and +30 instead of +50 and +26.
-                    if (arraymsg[0].Trim().Length <= 0 && arraymsg[1].Trim().Length<=0)
+                    // With a blank text, or both parts blank, a 5×20 placeholder is shown. The early
+                    // return skips the final sizing and uses +70 and +30 instead of +50 and +26.
+                    if (arraymsg[0].Trim().Length <= 0 && (arraymsg.Length < 2 || arraymsg[1].Trim().Length<=0))
                     {
                         TextBox tmp = gerReturn(arraymsg[0].Trim());
                         tmp.Width = 5;
@@ -479,7 +480,7 @@ namespace WindowsApplication1.UCControl
         {
             //计算高度            
             int intheight = 0;
-            this.CreateGraphics();
+            this.CreateGraphics().Dispose();
             // MessageLineCount must be called before _lineheight is read, because it resets
             // _lineheight for the detected script.
             if (MessageLineCount() <= 2)
@@ -576,6 +577,7 @@ namespace WindowsApplication1.UCControl
                     intWidth = imgContext.Width;
                 }
             }
+            graph.Dispose();
             return intWidth;
 
         }
@@ -783,7 +785,9 @@ namespace WindowsApplication1.UCControl
             txt.Size = size;
             txt.Text = tmpcontext;
             txt.SelectionLength = 0;            
-            return txt.Size;
+            size = txt.Size;
+            txt.Dispose();
+            return size;
         }
 
         /// <summary>
@@ -858,6 +862,7 @@ namespace WindowsApplication1.UCControl
             }
             else
             {
+                brush.Dispose();
                 brush = new SolidBrush(Color.White);
                 p[0] = new Point(this.Width - left, topDivisor);
                 p[1] = new Point(this.Width - left, topDivisor * 3);
@@ -873,6 +878,7 @@ namespace WindowsApplication1.UCControl
             g.FillRectangle(brush, (int)(left * 1.5), 0, this.Width - left * 3, (int)(1.0 / 2 * topDivisor));
             g.FillRectangle(brush, (int)(left * 1.5), this.Height - (int)(1.0 / 2 * topDivisor), this.Width - left * 3, (int)(1.0 / 2 * topDivisor));
             g.FillPolygon(brush, p);
+            brush.Dispose();
         }
 
         #region 组件设计器生成的代码

@@ -47,7 +47,7 @@ namespace WindowsApplication1.UCControl
             this.ico = imgIco;
             this.imgContext = ImgThumbnail.GetThumbnail(_imgContext, 100, 100);
             this.username = name;
-            this.msgContext = context;
+            this.msgContext = context ?? "";
             try
             {
                 try
@@ -85,8 +85,7 @@ namespace WindowsApplication1.UCControl
             }
             catch (Exception)
             {
-                // A null context makes Split throw here too, so the exception leaves the
-                // constructor. Context must not be null.
+                // A null context is kept as an empty one, so Split does not throw here.
                 if (IsNumeric.IsNumber(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]))
                 {
                     this._perlinechar = 0x2d;
@@ -175,6 +174,7 @@ namespace WindowsApplication1.UCControl
             }
             else
             {
+                brush.Dispose();
                 brush = new SolidBrush(Color.White);
                 points[0] = new Point(this.Width - num, num2);
                 points[1] = new Point(this.Width - num, num2 * 4);
@@ -184,6 +184,7 @@ namespace WindowsApplication1.UCControl
             g.FillRectangle(brush, (int) (num * 1.5), 0, this.Width - (num * 3), (int) (num2 * 0.5));
             g.FillRectangle(brush, (int) (num * 1.5), this.Height - ((int) (num2 * 0.5)), this.Width - (num * 3), (int) (num2 * 0.5));
             g.FillPolygon(brush, points);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -286,13 +287,13 @@ namespace WindowsApplication1.UCControl
                         }
                         height += tb.Height;
                     }
+                    this.panel2.Height = height + 20;
                     this.panel2.Controls.Add(item);
                     if (tb != null)
                     {
                         tb.Location = new Point(item.Location.X, item.Location.Y + item.Height);
                         int lineFromCharIndex = tb.GetLineFromCharIndex(tb.TextLength);
                         // Line index 2 or less means at most three lines, and 6 px are added.
-                        // panel2's height is only recalculated when a second part exists.
                         if (lineFromCharIndex <= 2)
                         {
                             height += 6;
@@ -395,6 +396,7 @@ namespace WindowsApplication1.UCControl
                     num = this.imgContext.Width;
                 }
             }
+            graphics.Dispose();
             return num;
         }
 
@@ -744,7 +746,9 @@ namespace WindowsApplication1.UCControl
                 textBox.Text = msgcontext;
                 textBox.SelectionLength = 0;
             }
-            return textBox.Size;
+            size = textBox.Size;
+            textBox.Dispose();
+            return size;
         }
 
         /// <summary>

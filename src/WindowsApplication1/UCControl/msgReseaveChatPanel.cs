@@ -166,7 +166,7 @@ namespace WindowsApplication1.UCControl
             // 缩略图
             imgContext = ImgThumbnail.GetThumbnail(_imgContext, 100, 100);
             username = name;
-            msgContext = context;
+            msgContext = context ?? "";
             // 考虑到每行长度的问题
             try
             {
@@ -213,7 +213,6 @@ namespace WindowsApplication1.UCControl
                 {
                     // Reached, for example, when the context has no separator, so index 1 above
                     // throws. The same rules then run with the numeric test on the first segment.
-                    // msgContext must not be null, because the split here would throw again.
                     _perlinechar = 45;
                 }
                 if (LanguageChange2.getLanguageFromText(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
@@ -265,7 +264,7 @@ namespace WindowsApplication1.UCControl
             // 缩略图
             imgContext = ImgThumbnail.GetThumbnail(_imgContext, 100, 100); 
             username = name;
-            msgContext = context;
+            msgContext = context ?? "";
             // 考虑到每行长度的问题
             try
             {
@@ -371,6 +370,7 @@ namespace WindowsApplication1.UCControl
                 {
                     TextBox ttest = gerReturn(tmparray[1].Replace("\r\n", ""));
                       int linwdth= ttest.GetLineFromCharIndex(ttest.TextLength);
+                      ttest.Dispose();
                       int iheith = 60;
                     // 当前行有包含英文字母的时候
                     if (ischarExists(tmparray[1]) > 0)
@@ -501,7 +501,7 @@ namespace WindowsApplication1.UCControl
                     pic.Dock = DockStyle.Fill;
                     pic.Click += new EventHandler(pictureBox1_Click);
 
-                    panel2.Height = pic.Height;
+                    panel2.Height = imgContext.Height;
 
                     panel2.Controls.Add(pic);
                 }
@@ -613,7 +613,7 @@ namespace WindowsApplication1.UCControl
         public int InitHeight()
         {
             int h = 0;
-            this.CreateGraphics();
+            this.CreateGraphics().Dispose();
             // When the first segment wraps to more than two lines, both segments are counted with
             // _lineheight.
             if (MessageLineCount() <= 2)
@@ -716,6 +716,7 @@ namespace WindowsApplication1.UCControl
                 }
             }
 
+            g.Dispose();
             return hh;
         }
         /// <summary>
@@ -918,7 +919,9 @@ namespace WindowsApplication1.UCControl
             // Setting Text after Size leaves the size unchanged because AutoSize is off.
             txt.Text = tmpcontext;
             txt.SelectionLength = 0;
-            return txt.Size;
+            result = txt.Size;
+            txt.Dispose();
+            return result;
         }
 
         private TextBox gerReturn(string msgcontext)
@@ -988,6 +991,7 @@ namespace WindowsApplication1.UCControl
             g.FillRectangle(b, tmp, tmpheight / 2, Width - tmp * 2, panel2.Height - tmpheight);
             g.FillRectangle(b, tmp * 3 / 2, 0, Width - tmp * 3, panel2.Height);
             g.FillPolygon(b, points);
+            b.Dispose();
         }
         #endregion
 

@@ -108,7 +108,7 @@ namespace WindowsApplication1.UCControl
             ico = imgIco;
             imgContext = ImgThumbnail.GetThumbnail(_imgContext, 100, 100);
             username = name;
-            msgContext = context;
+            msgContext = context ?? "";
             try
             {
                 // Checks run in order and the last match wins, so a numeric second part (45) is
@@ -277,6 +277,7 @@ namespace WindowsApplication1.UCControl
                                 // 400.
                                 ucwidth = ucwidth - ((ucwidth - 500) / 3 + 100);
                             }
+                            tb.Dispose();
                         }
                         // The width takes ucwidth whether or not it was shrunk.
                         this.Width = ucwidth;
@@ -312,9 +313,8 @@ namespace WindowsApplication1.UCControl
                             // Dock.Fill lets panel2's layout place the box, so this location does
                             // not decide where it appears.
                             pb.Location = new Point(this.panel2.Width - this.imgContext.Width, 0);
-                            // The panel takes the PictureBox's height as it is before the box is
-                            // added and docked.
-                            panel2.Height = pb.Height;
+                            // The panel takes the thumbnail's height, and the docked box fills it.
+                            panel2.Height = imgContext.Height;
                             panel2.Controls.Add(pb);
                         }
                         else
@@ -596,6 +596,7 @@ namespace WindowsApplication1.UCControl
                 }
             }
 
+            g.Dispose();
             return UcLength;
 
         }
@@ -729,7 +730,9 @@ namespace WindowsApplication1.UCControl
             tb.Text = msgcontext;
             tb.SelectionLength = 0;
             // AutoSize is off, so setting Text does not change the size assigned just above.
-            return tb.Size;
+            size = tb.Size;
+            tb.Dispose();
+            return size;
         }
         #endregion
         #endregion
@@ -764,6 +767,7 @@ namespace WindowsApplication1.UCControl
             }
             else
             {
+                b.Dispose();
                 b = new SolidBrush(Color.White);
                 // Other messages point right: (Width-4,2), (Width-4,8) and (Width,4).
                 points[0] = new Point(Width - tmp, tmpheight);
@@ -775,6 +779,7 @@ namespace WindowsApplication1.UCControl
             // The third rectangle starts one pixel above the control's bottom edge.
             g.FillRectangle(b, (int)(tmp * 1.5), this.Height - (int)(tmpheight * 0.5), this.Width - tmp * 3, panel2.Height);
             g.FillPolygon(b, points);
+            b.Dispose();
         }
         #endregion
     }
