@@ -26,8 +26,8 @@ namespace Glass
             _dt.Columns.Add("ID", typeof(string));
             _dt.Columns.Add("Visible", typeof(bool));
             _dt.Columns.Add("OperID", typeof(string));
-            // The key order is ID then OperID. Rows.Find in InitializeTree passes its values in
-            // that order.
+            // The key order is ID then OperID. Rows.Find in InitializeTree and AddChildNode passes
+            // its values in that order.
             _dt.PrimaryKey = new DataColumn[2] { _dt.Columns[0],_dt.Columns[2] };
 
             try
