@@ -734,27 +734,27 @@ namespace WindowsApplication1.UCControl
                         txt.Text = strarray[0];
                         // Two-part text: Chinese parts are measured at 10 pt and others at 12 pt,
                         // but a single part is always measured at 12 pt.
-                        size = TextRenderer.MeasureText(graph, strarray[0], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                      
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, strarray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                      
                         txt.GetLineFromCharIndex(txt.TextLength);
                         size = new Size(size.Width, size.Height);
                     }
                     else
                     {
-                        size = TextRenderer.MeasureText(graph, strarray[0], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                       
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, strarray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                       
                     }
 
                     Size size2 = new Size(0, 0);
                     if (LanguageChange2.getLanguageFromText(strarray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         txt.Text = strarray[1];
-                        size2 = TextRenderer.MeasureText(graph, strarray[1], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) size2 = TextRenderer.MeasureText(graph, strarray[1], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         int linecount = txt.GetLineFromCharIndex(txt.TextLength);
                         size2 = new Size(size2.Width, size2.Height);
                        
                     }
                     else
                     {
-                        size2 = TextRenderer.MeasureText(graph, strarray[1], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                       
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) size2 = TextRenderer.MeasureText(graph, strarray[1], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);                       
                     }
 
                     // The width is the wider part's width, plus 10 when the second part is wider.
@@ -770,13 +770,13 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(strarray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         txt.Text = strarray[0];
-                        size = TextRenderer.MeasureText(graph, strarray[0], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, strarray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         int linecount = txt.GetLineFromCharIndex(txt.TextLength);
                         size = new Size(size.Width  , size.Height);
                     }
                     else
                     {
-                        size = TextRenderer.MeasureText(graph, strarray[0], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, strarray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     }
                 }
 
@@ -812,14 +812,14 @@ namespace WindowsApplication1.UCControl
                 {
                     // Chinese text is measured at 10 pt but shown at 14 pt, so the box is sized
                     // from the smaller measurement.
-                    size = TextRenderer.MeasureText(graph, msgcontext, new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 10, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
 
                     txt.Font = new Font("宋体", 14, FontStyle.Regular);
                     txt.Text = msgcontext;
                 }
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    size = TextRenderer.MeasureText(graph, msgcontext, new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 12, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     txt.Font = tmpFont;
                     txt.Text = msgcontext;
                     // Uyghur is shown right-to-left in tmpFont.
@@ -827,7 +827,7 @@ namespace WindowsApplication1.UCControl
                 }
                 else
                 {
-                    size = TextRenderer.MeasureText(graph, msgcontext, new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 12, FontStyle.Regular)) size = TextRenderer.MeasureText(graph, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     txt.Font = tmpFont;
                     txt.Text = msgcontext;
                 }

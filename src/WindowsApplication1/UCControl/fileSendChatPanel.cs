@@ -205,7 +205,7 @@ namespace WindowsApplication1.UCControl
                 Size size;
                 if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 14f, FontStyle.Regular), new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 14f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     tb.Font = new Font("宋体", 14f, FontStyle.Regular);
                     tb.Text = msgcontext;
                 }
@@ -699,7 +699,7 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(strArray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[0];
-                        size2 = TextRenderer.MeasureText(g, strArray[0], new Font("宋体", 12f, FontStyle.Regular), new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strArray[0], font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         // For Chinese text the wrapped-line index is added as extra height, 1 px
                         // per additional line.
                         int num = textBox.GetLineFromCharIndex(textBox.TextLength);
@@ -713,7 +713,7 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(strArray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[1];
-                        size3 = TextRenderer.MeasureText(g, strArray[1], new Font("宋体", 12f, FontStyle.Regular), new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size3 = TextRenderer.MeasureText(g, strArray[1], font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         int num2 = textBox.GetLineFromCharIndex(textBox.TextLength);
                         size3 = new Size(size3.Width, size3.Height + num2);
                     }
@@ -733,7 +733,7 @@ namespace WindowsApplication1.UCControl
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
                     textBox.Text = msgcontext;
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12f, FontStyle.Regular), new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     int num3 = textBox.GetLineFromCharIndex(textBox.TextLength);
                     size = new Size(size.Width, size.Height + num3);
                 }

@@ -869,25 +869,25 @@ namespace WindowsApplication1.UCControl
                     {
 
                         txt.Text = tmparray[0];
-                        result = TextRenderer.MeasureText(g, tmparray[0], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) result = TextRenderer.MeasureText(g, tmparray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                         txt.GetLineFromCharIndex(txt.TextLength);
                         result = new Size(result.Width, result.Height);
                     }
                     else
                     {
-                        result = TextRenderer.MeasureText(g, tmparray[0], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) result = TextRenderer.MeasureText(g, tmparray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     }
                     Size second = new Size(0,0);
                     if (LanguageChange2.getLanguageFromText(tmparray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         txt.Text = tmparray[1];
-                        second = TextRenderer.MeasureText(g, tmparray[1], new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 10, FontStyle.Regular)) second = TextRenderer.MeasureText(g, tmparray[1], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                         txt.GetLineFromCharIndex(txt.TextLength);
                         second = new Size(second.Width, second.Height);
                     }
                     else
                     {
-                        second= TextRenderer.MeasureText(g, tmparray[1], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) second= TextRenderer.MeasureText(g, tmparray[1], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     }
                         if (result.Width < second.Width)
                         {
@@ -903,13 +903,13 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(tmparray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         txt.Text = tmparray[0];
-                        result = TextRenderer.MeasureText(g, tmparray[0], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) result = TextRenderer.MeasureText(g, tmparray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                         txt.GetLineFromCharIndex(txt.TextLength);
                         result = new Size(result.Width, result.Height);
                     }
                     else
                     {
-                        result = TextRenderer.MeasureText(g, tmparray[0], new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12, FontStyle.Regular)) result = TextRenderer.MeasureText(g, tmparray[0], font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     }
                     
                 }
@@ -942,14 +942,14 @@ namespace WindowsApplication1.UCControl
             {
                 if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    result = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 10, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 10, FontStyle.Regular)) result = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     txt.Font = new Font("宋体", 14f, FontStyle.Regular);
                     txt.Text = msgcontext;
                     
                 }
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    result = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 14, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 14, FontStyle.Regular)) result = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     txt.Font = tmpFont;
                     txt.Text = msgcontext;
                     txt.RightToLeft = RightToLeft.Yes;
@@ -957,7 +957,7 @@ namespace WindowsApplication1.UCControl
                 else
                 {
 
-                    result = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12, FontStyle.Regular), new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 12, FontStyle.Regular)) result = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, int.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     txt.Font = tmpFont;
                     txt.Text = msgcontext;
                 }

@@ -435,13 +435,13 @@ namespace WindowsApplication1.UCControl
             {
                 if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 10f, System.Drawing.FontStyle.Regular), new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 10f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     tb.Font = new Font("宋体", 14f, System.Drawing.FontStyle.Regular);
                     tb.Text = msgcontext;
                 }
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     tb.Font = tmpFont;
                     tb.Text = msgcontext;
                     tb.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
@@ -449,7 +449,7 @@ namespace WindowsApplication1.UCControl
                 }
                 else
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     tb.Font = tmpFont;
                     tb.Text = msgcontext;
                 }
@@ -684,25 +684,25 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(strarray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         tb.Text = strarray[0];
-                        size = TextRenderer.MeasureText(g, strarray[0], new Font("宋体", 10f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 10f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, strarray[0], font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                         int line = tb.GetLineFromCharIndex(tb.TextLength);
                         size = new Size(size.Width, size.Height + line);
                     }
                     else
                     {
-                        size = TextRenderer.MeasureText(g, strarray[0], new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, strarray[0], font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     }
                     Size size2 = new Size(0, 0);
                     if (LanguageChange2.getLanguageFromText(strarray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         tb.Text = strarray[1];
-                        size2 = TextRenderer.MeasureText(g, strarray[1], new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strarray[1], font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                         int line = tb.GetLineFromCharIndex(tb.TextLength);
                         size2 = new Size(size2.Width, size2.Height + line);
                     }
                     else
                     {
-                        size2 = TextRenderer.MeasureText(g, strarray[1], new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                        using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strarray[1], font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     }
                     if (size2.Width > size.Width)
                     {
@@ -715,13 +715,13 @@ namespace WindowsApplication1.UCControl
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
                     tb.Text = msgcontext;
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     int line = tb.GetLineFromCharIndex(tb.TextLength);
                     size = new Size(size.Width, size.Height + line);
                 }
                 else
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, new Font("宋体", 12f, System.Drawing.FontStyle.Regular), new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    using (Font font = new Font("宋体", 12f, System.Drawing.FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(ucwidth - 100, Int32.MaxValue), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                 }
             }
             // Adds 10 pixels of vertical padding to every result.
