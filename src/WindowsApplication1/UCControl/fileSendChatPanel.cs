@@ -57,7 +57,7 @@ namespace WindowsApplication1.UCControl
                     // default of 70. A numeric second part sets 45.
                     if (IsNumeric.IsNumber(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[1]))
                     {
-                        this._perlinechar = 0x2d;
+                        this._perlinechar = 45;
                     }
                 }
                 catch (Exception)
@@ -79,7 +79,7 @@ namespace WindowsApplication1.UCControl
                 }
                 if (LanguageChange2.getLanguageFromText(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    this._perlinechar = 0x3d;
+                    this._perlinechar = 61;
                     this._lineheight = 13;
                 }
             }
@@ -88,7 +88,7 @@ namespace WindowsApplication1.UCControl
                 // A null context is kept as an empty one, so Split does not throw here.
                 if (IsNumeric.IsNumber(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]))
                 {
-                    this._perlinechar = 0x2d;
+                    this._perlinechar = 45;
                 }
                 if (LanguageChange2.getLanguageFromText(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
@@ -101,7 +101,7 @@ namespace WindowsApplication1.UCControl
                 }
                 if (LanguageChange2.getLanguageFromText(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    this._perlinechar = 0x3d;
+                    this._perlinechar = 61;
                     this._lineheight = 13;
                 }
             }
@@ -139,7 +139,7 @@ namespace WindowsApplication1.UCControl
             this.ico = imgIco;
             this.picICO.Image = imgIco;
             this.username = name;
-            this.ucwidth = 0xbc;
+            this.ucwidth = 188;
             this.lblname.Text = this.username;
             this.filePath = tmpfilepath;
             // GetFileName throws on invalid path characters. The label then keeps its designer
@@ -162,7 +162,7 @@ namespace WindowsApplication1.UCControl
         {
             int num = 4;
             int num2 = 2;
-            Brush brush = new SolidBrush(Color.FromArgb(0, 0x9b, 0xdb));
+            Brush brush = new SolidBrush(Color.FromArgb(0, 155, 219));
             Point[] points = new Point[3];
             // A received bubble is blue with its tail at the left, points (0,4), (4,3), (4,5). A
             // sent bubble is white with its tail at the right, points (W-4,2), (W-4,8), (W,4).
@@ -205,7 +205,7 @@ namespace WindowsApplication1.UCControl
                 Size size;
                 if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    using (Font font = new Font("宋体", 14f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 14f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     tb.Font = new Font("宋体", 14f, FontStyle.Regular);
                     tb.Text = msgcontext;
                 }
@@ -213,14 +213,14 @@ namespace WindowsApplication1.UCControl
                 {
                     tb.Font = this.tmpFont;
                     tb.Text = msgcontext;
-                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     // Uyghur is shown right-to-left.
                     tb.RightToLeft = RightToLeft.Yes;
                 }
                 else
                 {
                     tb.Font = this.tmpFont;
-                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     tb.Text = msgcontext;
                 }
                 tb.Size = size;
@@ -250,7 +250,7 @@ namespace WindowsApplication1.UCControl
                     this.Width = this.getSize(this.username).Width;
                 }
             }
-            this.picICO.Size = new Size(0x20, 0x20);
+            this.picICO.Size = new Size(32, 32);
             if (this.msgtype == MsgType.msg)
             {
                 this.lblname.Text = this.username;
@@ -429,9 +429,9 @@ namespace WindowsApplication1.UCControl
             this.panel2.Controls.Add(this.panel1);
             this.panel2.Controls.Add(this.panel3);
             this.panel2.Controls.Add(this.linkopenfile);
-            this.panel2.Location = new Point(0x1c, 4);
+            this.panel2.Location = new Point(28, 4);
             this.panel2.Name = "panel2";
-            this.panel2.Size = new Size(0xba, 0x2f);
+            this.panel2.Size = new Size(186, 47);
             this.panel2.TabIndex = 2;
             this.panel2.Paint += new PaintEventHandler(this.panel2_Paint);
             this.panel1.BackColor = Color.Transparent;
@@ -441,17 +441,17 @@ namespace WindowsApplication1.UCControl
             this.panel1.Dock = DockStyle.Left;
             this.panel1.Location = new Point(0, 0);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(0x2b, 0x2f);
+            this.panel1.Size = new Size(43, 47);
             this.panel1.TabIndex = 4;
             this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Location = new Point(3, 0x2f);
+            this.linkLabel1.Location = new Point(3, 47);
             this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new Size(0x35, 12);
+            this.linkLabel1.Size = new Size(53, 12);
             this.linkLabel1.TabIndex = 1;
             this.linkLabel1.TabStop = true;
             this.linkLabel1.Text = "打开文件";
             this.progressBar1.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            this.progressBar1.Location = new Point(0x31, 0x1c);
+            this.progressBar1.Location = new Point(49, 28);
             this.progressBar1.Name = "progressBar1";
             this.progressBar1.Size = new Size(10, 13);
             this.progressBar1.TabIndex = 2;
@@ -460,7 +460,7 @@ namespace WindowsApplication1.UCControl
             this.pictureBox1.Image = (Image) manager.GetObject("pictureBox1.Image");
             this.pictureBox1.Location = new Point(0, 0);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(0x2b, 0x2f);
+            this.pictureBox1.Size = new Size(43, 47);
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
             this.panel3.BackColor = Color.Transparent;
@@ -469,55 +469,55 @@ namespace WindowsApplication1.UCControl
             this.panel3.Controls.Add(this.label2);
             this.panel3.Controls.Add(this.probar);
             this.panel3.Dock = DockStyle.Right;
-            this.panel3.Location = new Point(0x29, 0);
+            this.panel3.Location = new Point(41, 0);
             this.panel3.Name = "panel3";
-            this.panel3.Size = new Size(0x91, 0x2f);
+            this.panel3.Size = new Size(145, 47);
             this.panel3.TabIndex = 2;
             this.panel3.Paint += new PaintEventHandler(this.panel2_Paint);
             this.linkLabel3.AutoSize = true;
-            this.linkLabel3.Location = new Point(3, 0x2f);
+            this.linkLabel3.Location = new Point(3, 47);
             this.linkLabel3.Name = "linkLabel3";
-            this.linkLabel3.Size = new Size(0x35, 12);
+            this.linkLabel3.Size = new Size(53, 12);
             this.linkLabel3.TabIndex = 1;
             this.linkLabel3.TabStop = true;
             this.linkLabel3.Text = "打开文件";
             this.linkLabel3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkopenfile_LinkClicked);
             this.lblfilename.Dock = DockStyle.Top;
             this.lblfilename.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Pixel);
-            this.lblfilename.ForeColor = Color.FromArgb(0x33, 0x33, 0x33);
+            this.lblfilename.ForeColor = Color.FromArgb(51, 51, 51);
             this.lblfilename.Location = new Point(0, 0);
             this.lblfilename.Name = "lblfilename";
-            this.lblfilename.Size = new Size(0x91, 0x10);
+            this.lblfilename.Size = new Size(145, 16);
             this.lblfilename.TabIndex = 3;
             this.lblfilename.Text = "web见";
             this.label2.Dock = DockStyle.Bottom;
             this.label2.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Pixel);
-            this.label2.ForeColor = Color.FromArgb(0x77, 0x77, 0x77);
-            this.label2.Location = new Point(0, 0x10);
+            this.label2.ForeColor = Color.FromArgb(119, 119, 119);
+            this.label2.Location = new Point(0, 16);
             this.label2.Name = "label2";
-            this.label2.Size = new Size(0x91, 0x1f);
+            this.label2.Size = new Size(145, 31);
             this.label2.TabIndex = 3;
             this.label2.Text = "文件发送中...";
             this.probar.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            this.probar.Location = new Point(0, 0x15);
+            this.probar.Location = new Point(0, 21);
             this.probar.Name = "probar";
-            this.probar.Size = new Size(0x98, 13);
+            this.probar.Size = new Size(152, 13);
             this.probar.TabIndex = 2;
             this.probar.Visible = false;
             this.probar.Click += new EventHandler(this.probar_Click);
             this.linkopenfile.AutoSize = true;
-            this.linkopenfile.Location = new Point(3, 0x2f);
+            this.linkopenfile.Location = new Point(3, 47);
             this.linkopenfile.Name = "linkopenfile";
-            this.linkopenfile.Size = new Size(0x35, 12);
+            this.linkopenfile.Size = new Size(53, 12);
             this.linkopenfile.TabIndex = 1;
             this.linkopenfile.TabStop = true;
             this.linkopenfile.Text = "打开文件";
             this.linkopenfile.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkopenfile_LinkClicked);
             this.picICO.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.picICO.Image = (Image) manager.GetObject("picICO.Image");
-            this.picICO.Location = new Point(0xe2, 5);
+            this.picICO.Location = new Point(226, 5);
             this.picICO.Name = "picICO";
-            this.picICO.Size = new Size(0x20, 0x1f);
+            this.picICO.Size = new Size(32, 31);
             this.picICO.SizeMode = PictureBoxSizeMode.Zoom;
             this.picICO.TabIndex = 0;
             this.picICO.TabStop = false;
@@ -525,7 +525,7 @@ namespace WindowsApplication1.UCControl
             this.lblname.Font = new Font("微软雅黑", 14f, FontStyle.Regular, GraphicsUnit.Pixel);
             this.lblname.Location = new Point(6, 3);
             this.lblname.Name = "lblname";
-            this.lblname.Size = new Size(200, 0x10);
+            this.lblname.Size = new Size(200, 16);
             this.lblname.TabIndex = 3;
             this.lblname.Text = "用户名";
             this.lblname.TextAlign = ContentAlignment.TopRight;
@@ -545,7 +545,7 @@ namespace WindowsApplication1.UCControl
             base.Controls.Add(this.panel2);
             base.Controls.Add(this.lblname);
             base.Name = "fileSendChatPanel";
-            base.Size = new Size(0x10a, 0x37);
+            base.Size = new Size(266, 55);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();
             this.panel1.ResumeLayout(false);
@@ -699,7 +699,7 @@ namespace WindowsApplication1.UCControl
                     if (LanguageChange2.getLanguageFromText(strArray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[0];
-                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strArray[0], font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strArray[0], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         // For Chinese text the wrapped-line index is added as extra height, 1 px
                         // per additional line.
                         int num = textBox.GetLineFromCharIndex(textBox.TextLength);
@@ -707,19 +707,19 @@ namespace WindowsApplication1.UCControl
                     }
                     else
                     {
-                        size2 = TextRenderer.MeasureText(g, strArray[0], this.tmpFont, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        size2 = TextRenderer.MeasureText(g, strArray[0], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     }
                     Size size3 = new Size(0, 0);
                     if (LanguageChange2.getLanguageFromText(strArray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[1];
-                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size3 = TextRenderer.MeasureText(g, strArray[1], font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size3 = TextRenderer.MeasureText(g, strArray[1], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         int num2 = textBox.GetLineFromCharIndex(textBox.TextLength);
                         size3 = new Size(size3.Width, size3.Height + num2);
                     }
                     else
                     {
-                        size3 = TextRenderer.MeasureText(g, strArray[1], this.tmpFont, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        size3 = TextRenderer.MeasureText(g, strArray[1], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     }
                     if (size3.Width > size2.Width)
                     {
@@ -733,13 +733,13 @@ namespace WindowsApplication1.UCControl
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
                     textBox.Text = msgcontext;
-                    using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     int num3 = textBox.GetLineFromCharIndex(textBox.TextLength);
                     size = new Size(size.Width, size.Height + num3);
                 }
                 else
                 {
-                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, 0x7fffffff), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    size = TextRenderer.MeasureText(g, msgcontext, this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                 }
                 size.Height += 10;
                 textBox.Size = size;
@@ -771,15 +771,15 @@ namespace WindowsApplication1.UCControl
                     return 15;
 
                 case LangeuageEnum2.Kazakh:
-                    return 0x16;
+                    return 22;
 
                 case LangeuageEnum2.Korean:
-                    return 0x10;
+                    return 16;
 
                 case LangeuageEnum2.Yi:
-                    return 0x16;
+                    return 22;
             }
-            return 0x17;
+            return 23;
         }
 
         /// <summary>
@@ -822,14 +822,14 @@ namespace WindowsApplication1.UCControl
         private Image ico;
         private string filePath;
         private string _uid;
-        private int _lineheight = 0x17;
-        private int _hanziheight = 0x19;
+        private int _lineheight = 23;
+        private int _hanziheight = 25;
         /// <summary>
         /// Characters per line, compared against byte counts. The constructor may change it to 30,
         /// 40, 45 or 61.
         /// </summary>
         private int _perlinechar = 70;
-        private Color sendColor = Color.FromArgb(0, 0x9b, 0xdb);
+        private Color sendColor = Color.FromArgb(0, 155, 219);
         private Font tmpFont;
         private UChat uchat;
         private string username;
