@@ -524,7 +524,7 @@ namespace WindowsApplication1.UCControl
             int intWidth = 0;
             if (MessageLineCount() <= 2)
             {
-                intWidth = (int)(Encoding.Default.GetByteCount(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0])) * charper;
+                intWidth = Encoding.Default.GetByteCount(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]) * charper;
                 SizeF sf1 = graph.MeasureString(msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0], tmpFont);
                 string strContext = msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0];
                 // Padding added to the measured width depends on the script: English +40 under 60

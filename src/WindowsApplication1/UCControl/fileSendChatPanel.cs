@@ -575,8 +575,8 @@ namespace WindowsApplication1.UCControl
             if (strArray.Length > 1)
             {
                 int byteCount = Encoding.Default.GetByteCount(strArray[1]);
-                int num2 = (int) Math.Ceiling((double) ((((double) byteCount) * 1.0) / ((double) this._perlinechar)));
-                LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[1].TrimStart(new char[0]).TrimEnd(new char[0]), LangeuageEnum2.Chinese);
+                int num2 = (int)Math.Ceiling(byteCount * 1.0 / this._perlinechar);
+                LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[1].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
                 this._hanziheight = this.CalLineHeight(EnumLanguage);
                 return num2;
             }
@@ -589,17 +589,16 @@ namespace WindowsApplication1.UCControl
             // Encoding.Default depends on the machine's ANSI code page, so byte counts and line
             // counts can differ between systems.
             int byteCount = Encoding.Default.GetByteCount(strArray[0]);
-            // TrimStart and TrimEnd with an empty char array trim white space. This call also sets
-            // _lineheight, which InitHeight reads right after.
-            LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[0].TrimStart(new char[0]).TrimEnd(new char[0]), LangeuageEnum2.Chinese);
+            // _lineheight is set here, and InitHeight reads it right after.
+            LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[0].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
             this._lineheight = this.CalLineHeight(EnumLanguage);
             if (EnumLanguage == LangeuageEnum2.Chinese)
             {
                 // Chinese text counts two bytes per character and adds one line. For example, 80
                 // bytes at 30 per line gives ceil(40 / 30) + 1 = 3.
-                return (((int) Math.Ceiling((double) ((((double) byteCount) * 1.0) / 2.0) / ((double) this._perlinechar))) + 1);
+                return (int)Math.Ceiling(byteCount * 1.0 / 2 / this._perlinechar) + 1;
             }
-            return (int) Math.Ceiling((double) ((((double) byteCount) * 1.0) / ((double) this._perlinechar)));
+            return (int)Math.Ceiling(byteCount * 1.0 / this._perlinechar);
         }
 
         private void pictureBox1_Click(object sender, EventArgs e)

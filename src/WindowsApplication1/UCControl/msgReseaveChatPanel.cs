@@ -731,9 +731,8 @@ namespace WindowsApplication1.UCControl
             // below undoes. Example: 130 bytes at 70 per line give 2 lines, or 1 when Chinese.
             int charcount = Encoding.Default.GetByteCount(arrayStr[0]);
             int perlines = (int)Math.Ceiling(charcount * 1.0 / _perlinechar);
-            // Trimming with an empty char array removes white space from both ends before
-            // detection.
-            LangeuageEnum2 tmpLan = LanguageChange2.getLanguageFromText(arrayStr[0].TrimStart(new char[] { }).TrimEnd(new char[] { }), LangeuageEnum2.Chinese);
+            // White space is trimmed from both ends before detection.
+            LangeuageEnum2 tmpLan = LanguageChange2.getLanguageFromText(arrayStr[0].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
             if (tmpLan == LangeuageEnum2.Chinese)
             {
                 perlines = (int)Math.Ceiling(charcount * 1.0d / 2 / _perlinechar);
@@ -814,7 +813,7 @@ namespace WindowsApplication1.UCControl
                 // Unlike MessageLineCount, the bytes are not halved for Chinese here.
                 int perlines = (int)Math.Ceiling(charcount * 1.0 / _perlinechar);
 
-                LangeuageEnum2 tmpLan = LanguageChange2.getLanguageFromText(arrayStr[1].TrimStart(new char[] { }).TrimEnd(new char[] { }), LangeuageEnum2.Chinese);
+                LangeuageEnum2 tmpLan = LanguageChange2.getLanguageFromText(arrayStr[1].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
                 // Side effect: sets _hanziheight from the second segment's script.
                 _hanziheight = CalLineHeight(tmpLan);
                 return perlines;
