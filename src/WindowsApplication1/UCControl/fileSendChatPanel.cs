@@ -154,35 +154,35 @@ namespace WindowsApplication1.UCControl
         }
 
         /// <summary>
-        /// Draws the rounded bubble and its tail. With num 4 and num2 2, the body is at (4, 1)
+        /// Draws the rounded bubble and its tail. With left 4 and top 2, the body is at (4, 1)
         /// sized Width-8 by Height-2, and 1 px strips at x 6 fill the top and bottom rows.
         /// Coordinates come from this control's size even when drawing on panel2 or panel3.
         /// </summary>
         private void DrawBackColor(Graphics g)
         {
-            int num = 4;
-            int num2 = 2;
+            int left = 4;
+            int top = 2;
             Brush brush = new SolidBrush(Color.FromArgb(0, 155, 219));
             Point[] points = new Point[3];
             // A received bubble is blue with its tail at the left, points (0,4), (4,3), (4,5). A
             // sent bubble is white with its tail at the right, points (W-4,2), (W-4,8), (W,4).
             if (this.msgtype == MsgType.Reseave)
             {
-                points[0] = new Point(0, num2 * 2);
-                points[1] = new Point(num, (int) (num2 * 1.5));
-                points[2] = new Point(num, (int) (num2 * 2.5));
+                points[0] = new Point(0, top * 2);
+                points[1] = new Point(left, (int) (top * 1.5));
+                points[2] = new Point(left, (int) (top * 2.5));
             }
             else
             {
                 brush.Dispose();
                 brush = new SolidBrush(Color.White);
-                points[0] = new Point(this.Width - num, num2);
-                points[1] = new Point(this.Width - num, num2 * 4);
-                points[2] = new Point(this.Width, num2 * 2);
+                points[0] = new Point(this.Width - left, top);
+                points[1] = new Point(this.Width - left, top * 4);
+                points[2] = new Point(this.Width, top * 2);
             }
-            g.FillRectangle(brush, num, (int) (num2 * 0.5), this.Width - (num * 2), this.Height - num2);
-            g.FillRectangle(brush, (int) (num * 1.5), 0, this.Width - (num * 3), (int) (num2 * 0.5));
-            g.FillRectangle(brush, (int) (num * 1.5), this.Height - ((int) (num2 * 0.5)), this.Width - (num * 3), (int) (num2 * 0.5));
+            g.FillRectangle(brush, left, (int) (top * 0.5), this.Width - (left * 2), this.Height - top);
+            g.FillRectangle(brush, (int) (left * 1.5), 0, this.Width - (left * 3), (int) (top * 0.5));
+            g.FillRectangle(brush, (int) (left * 1.5), this.Height - ((int) (top * 0.5)), this.Width - (left * 3), (int) (top * 0.5));
             g.FillPolygon(brush, points);
             brush.Dispose();
         }
@@ -256,50 +256,50 @@ namespace WindowsApplication1.UCControl
                 this.lblname.Text = this.username;
                 if (this.imgContext != null)
                 {
-                    PictureBox box1 = new PictureBox();
-                    box1.BackColor = Color.Transparent;
-                    box1.Image = this.imgContext;
-                    box1.SizeMode = PictureBoxSizeMode.StretchImage;
-                    box1.Dock = DockStyle.Fill;
-                    box1.Click += new EventHandler(this.pictureBox1_Click);
-                    box1.Location = new Point(this.panel2.Width - this.imgContext.Width, 0);
-                    this.panel2.Controls.Add(box1);
+                    PictureBox pic = new PictureBox();
+                    pic.BackColor = Color.Transparent;
+                    pic.Image = this.imgContext;
+                    pic.SizeMode = PictureBoxSizeMode.StretchImage;
+                    pic.Dock = DockStyle.Fill;
+                    pic.Click += new EventHandler(this.pictureBox1_Click);
+                    pic.Location = new Point(this.panel2.Width - this.imgContext.Width, 0);
+                    this.panel2.Controls.Add(pic);
                 }
                 else
                 {
                     string[] strArray = this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None);
-                    TextBox item = this.gerReturn(strArray[0]);
-                    item.Location = new Point(5, 10);
-                    int height = item.Height;
-                    TextBox tb = null;
+                    TextBox txt = this.gerReturn(strArray[0]);
+                    txt.Location = new Point(5, 10);
+                    int height = txt.Height;
+                    TextBox txt2 = null;
                     // A second part goes under the first, and both boxes take the wider width so
                     // their edges line up.
                     if (strArray.Length > 1)
                     {
-                        tb = this.gerReturn(strArray[1]);
-                        if (tb.Width > item.Width)
+                        txt2 = this.gerReturn(strArray[1]);
+                        if (txt2.Width > txt.Width)
                         {
-                            item.Width = tb.Width;
+                            txt.Width = txt2.Width;
                         }
                         else
                         {
-                            tb.Width = item.Width;
+                            txt2.Width = txt.Width;
                         }
-                        height += tb.Height;
+                        height += txt2.Height;
                     }
                     this.panel2.Height = height + 20;
-                    this.panel2.Controls.Add(item);
-                    if (tb != null)
+                    this.panel2.Controls.Add(txt);
+                    if (txt2 != null)
                     {
-                        tb.Location = new Point(item.Location.X, item.Location.Y + item.Height);
-                        int lineFromCharIndex = tb.GetLineFromCharIndex(tb.TextLength);
+                        txt2.Location = new Point(txt.Location.X, txt.Location.Y + txt.Height);
+                        int lineFromCharIndex = txt2.GetLineFromCharIndex(txt2.TextLength);
                         // Line index 2 or less means at most three lines, and 6 px are added.
                         if (lineFromCharIndex <= 2)
                         {
                             height += 6;
                         }
                         this.panel2.Height = height + 20;
-                        this.panel2.Controls.Add(tb);
+                        this.panel2.Controls.Add(txt2);
                     }
                 }
             }
@@ -309,100 +309,100 @@ namespace WindowsApplication1.UCControl
 
         public int InitHeight()
         {
-            int num = 0;
+            int height = 0;
             // MessageLineCount runs first and sets _lineheight before it is used.
             // MessageHanZiLineCount in the inner test sets _hanziheight before the multiply.
             if (this.MessageLineCount() <= 2)
             {
                 // Short message: with the default 23 px line and no second part, the height is 23
                 // + 30 = 53.
-                num = this._lineheight + 30;
+                height = this._lineheight + 30;
                 if (this.MessageHanZiLineCount() > 0)
                 {
-                    num += this.MessageHanZiLineCount() * this._hanziheight;
+                    height += this.MessageHanZiLineCount() * this._hanziheight;
                 }
             }
             else
             {
-                num = this.MessageLineCount() * this._lineheight;
+                height = this.MessageLineCount() * this._lineheight;
                 if (this.MessageHanZiLineCount() > 0)
                 {
-                    num += (this.MessageHanZiLineCount() * this._lineheight) + 20;
+                    height += (this.MessageHanZiLineCount() * this._lineheight) + 20;
                 }
             }
             // An image replaces every text-based height with the thumbnail height.
             if (this.imgContext != null)
             {
-                num = this.imgContext.Height;
+                height = this.imgContext.Height;
             }
-            return num;
+            return height;
         }
 
         public int InitWidth()
         {
             Graphics graphics = this.CreateGraphics();
-            int num = 0;
+            int width = 0;
             // Per-script padding is added to the measured width: Chinese +40 under 60 px and +80
             // otherwise, Korean +60, Mongolian +10, Uyghur none, others +30.
             if (this.MessageLineCount() <= 2)
             {
-                num = Encoding.Default.GetByteCount(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]) * this.charper;
+                width = Encoding.Default.GetByteCount(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0]) * this.charper;
                 string str = this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0];
-                SizeF ef = graphics.MeasureString(str, this.tmpFont);
+                SizeF size = graphics.MeasureString(str, this.tmpFont);
                 if (LanguageChange2.getLanguageFromText(str, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    if (ef.Width < 60f)
+                    if (size.Width < 60f)
                     {
-                        num = (int) (ef.Width + 40f);
+                        width = (int) (size.Width + 40f);
                     }
                     else
                     {
-                        num = (int) (ef.Width + 80f);
+                        width = (int) (size.Width + 80f);
                     }
                 }
                 else if (LanguageChange2.getLanguageFromText(str, LangeuageEnum2.Chinese) == LangeuageEnum2.Korean)
                 {
-                    num = (int) (ef.Width + 60f);
+                    width = (int) (size.Width + 60f);
                 }
                 else if (LanguageChange2.getLanguageFromText(str, LangeuageEnum2.Chinese) == LangeuageEnum2.Mongolian)
                 {
-                    num = (int) (ef.Width + 10f);
+                    width = (int) (size.Width + 10f);
                 }
                 else if (LanguageChange2.getLanguageFromText(str, LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    num = (int) ef.Width;
+                    width = (int) size.Width;
                 }
                 else
                 {
-                    num = (int) (ef.Width + 30f);
+                    width = (int) (size.Width + 30f);
                 }
             }
             else
             {
-                num = this._perlinechar * this.charper;
+                width = this._perlinechar * this.charper;
                 // The first part must have at least _perlinechar characters, or Substring throws
                 // ArgumentOutOfRangeException.
-                num = (int) (graphics.MeasureString(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0].Substring(0, this._perlinechar), this.tmpFont).Width + 10f);
+                width = (int) (graphics.MeasureString(this.msgContext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None)[0].Substring(0, this._perlinechar), this.tmpFont).Width + 10f);
             }
             if (this.imgContext != null)
             {
                 // Image width is capped at the control's current Width.
                 if (this.imgContext.Width > this.Width)
                 {
-                    num = this.Width;
+                    width = this.Width;
                 }
                 else
                 {
-                    num = this.imgContext.Width;
+                    width = this.imgContext.Width;
                 }
             }
             graphics.Dispose();
-            return num;
+            return width;
         }
 
         private void InitializeComponent()
         {
-            ComponentResourceManager manager = new ComponentResourceManager(typeof(fileSendChatPanel));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(fileSendChatPanel));
             this.panel2 = new Panel();
             this.panel1 = new Panel();
             this.linkLabel1 = new LinkLabel();
@@ -457,7 +457,7 @@ namespace WindowsApplication1.UCControl
             this.progressBar1.TabIndex = 2;
             this.progressBar1.Visible = false;
             this.pictureBox1.Dock = DockStyle.Fill;
-            this.pictureBox1.Image = (Image) manager.GetObject("pictureBox1.Image");
+            this.pictureBox1.Image = (Image) resources.GetObject("pictureBox1.Image");
             this.pictureBox1.Location = new Point(0, 0);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new Size(43, 47);
@@ -514,7 +514,7 @@ namespace WindowsApplication1.UCControl
             this.linkopenfile.Text = "打开文件";
             this.linkopenfile.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkopenfile_LinkClicked);
             this.picICO.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.picICO.Image = (Image) manager.GetObject("picICO.Image");
+            this.picICO.Image = (Image) resources.GetObject("picICO.Image");
             this.picICO.Location = new Point(226, 5);
             this.picICO.Name = "picICO";
             this.picICO.Size = new Size(32, 31);
@@ -529,7 +529,7 @@ namespace WindowsApplication1.UCControl
             this.lblname.TabIndex = 3;
             this.lblname.Text = "用户名";
             this.lblname.TextAlign = ContentAlignment.TopRight;
-            this.pictureBox2.Image = (Image) manager.GetObject("pictureBox2.Image");
+            this.pictureBox2.Image = (Image) resources.GetObject("pictureBox2.Image");
             this.pictureBox2.Location = new Point(2, 4);
             this.pictureBox2.Name = "pictureBox2";
             this.pictureBox2.Size = new Size(20, 20);
@@ -564,9 +564,9 @@ namespace WindowsApplication1.UCControl
         /// </summary>
         private void linkopenfile_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            ProcessStartInfo info1 = new ProcessStartInfo("Explorer.exe");
-            info1.Arguments = "/e,/select,\"" + this.filePath + "\"";
-            Process.Start(info1);
+            ProcessStartInfo info = new ProcessStartInfo("Explorer.exe");
+            info.Arguments = "/e,/select,\"" + this.filePath + "\"";
+            Process.Start(info);
         }
 
         private int MessageHanZiLineCount()
@@ -575,10 +575,10 @@ namespace WindowsApplication1.UCControl
             if (strArray.Length > 1)
             {
                 int byteCount = Encoding.Default.GetByteCount(strArray[1]);
-                int num2 = (int)Math.Ceiling(byteCount * 1.0 / this._perlinechar);
-                LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[1].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
-                this._hanziheight = this.CalLineHeight(EnumLanguage);
-                return num2;
+                int linecount = (int)Math.Ceiling(byteCount * 1.0 / this._perlinechar);
+                LangeuageEnum2 lagEnum = LanguageChange2.getLanguageFromText(strArray[1].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
+                this._hanziheight = this.CalLineHeight(lagEnum);
+                return linecount;
             }
             return 0;
         }
@@ -590,9 +590,9 @@ namespace WindowsApplication1.UCControl
             // counts can differ between systems.
             int byteCount = Encoding.Default.GetByteCount(strArray[0]);
             // _lineheight is set here, and InitHeight reads it right after.
-            LangeuageEnum2 EnumLanguage = LanguageChange2.getLanguageFromText(strArray[0].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
-            this._lineheight = this.CalLineHeight(EnumLanguage);
-            if (EnumLanguage == LangeuageEnum2.Chinese)
+            LangeuageEnum2 lagEnum = LanguageChange2.getLanguageFromText(strArray[0].TrimStart().TrimEnd(), LangeuageEnum2.Chinese);
+            this._lineheight = this.CalLineHeight(lagEnum);
+            if (lagEnum == LangeuageEnum2.Chinese)
             {
                 // Chinese text counts two bytes per character and adds one line. For example, 80
                 // bytes at 30 per line gives ceil(40 / 30) + 1 = 3.
@@ -694,47 +694,47 @@ namespace WindowsApplication1.UCControl
                 string[] strArray = msgcontext.Split(new string[] { SplitHandler.splitchar }, StringSplitOptions.None);
                 if (strArray.Length >= 2)
                 {
-                    Size size2;
+                    Size first;
                     if (LanguageChange2.getLanguageFromText(strArray[0], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[0];
-                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size2 = TextRenderer.MeasureText(g, strArray[0], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) first = TextRenderer.MeasureText(g, strArray[0], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                         // For Chinese text the wrapped-line index is added as extra height, 1 px
                         // per additional line.
-                        int num = textBox.GetLineFromCharIndex(textBox.TextLength);
-                        size2 = new Size(size2.Width, size2.Height + num);
+                        int linecount = textBox.GetLineFromCharIndex(textBox.TextLength);
+                        first = new Size(first.Width, first.Height + linecount);
                     }
                     else
                     {
-                        size2 = TextRenderer.MeasureText(g, strArray[0], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        first = TextRenderer.MeasureText(g, strArray[0], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     }
-                    Size size3 = new Size(0, 0);
+                    Size second = new Size(0, 0);
                     if (LanguageChange2.getLanguageFromText(strArray[1], LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                     {
                         textBox.Text = strArray[1];
-                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size3 = TextRenderer.MeasureText(g, strArray[1], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
-                        int num2 = textBox.GetLineFromCharIndex(textBox.TextLength);
-                        size3 = new Size(size3.Width, size3.Height + num2);
+                        using (Font font = new Font("宋体", 12f, FontStyle.Regular)) second = TextRenderer.MeasureText(g, strArray[1], font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        int linecount = textBox.GetLineFromCharIndex(textBox.TextLength);
+                        second = new Size(second.Width, second.Height + linecount);
                     }
                     else
                     {
-                        size3 = TextRenderer.MeasureText(g, strArray[1], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                        second = TextRenderer.MeasureText(g, strArray[1], this.tmpFont, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     }
-                    if (size3.Width > size2.Width)
+                    if (second.Width > first.Width)
                     {
                         // Width grows only when the second part is wider, and then by 10 px of
                         // margin.
-                        size2.Width = size3.Width + 10;
+                        first.Width = second.Width + 10;
                     }
-                    size2.Height += size3.Height + 10;
-                    size = size2;
+                    first.Height += second.Height + 10;
+                    size = first;
                 }
                 else if (LanguageChange2.getLanguageFromText(msgcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
                     textBox.Text = msgcontext;
                     using (Font font = new Font("宋体", 12f, FontStyle.Regular)) size = TextRenderer.MeasureText(g, msgcontext, font, new Size(this.ucwidth, int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
-                    int num3 = textBox.GetLineFromCharIndex(textBox.TextLength);
-                    size = new Size(size.Width, size.Height + num3);
+                    int linecount = textBox.GetLineFromCharIndex(textBox.TextLength);
+                    size = new Size(size.Width, size.Height + linecount);
                 }
                 else
                 {
