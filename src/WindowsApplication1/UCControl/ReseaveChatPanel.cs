@@ -849,34 +849,34 @@ namespace WindowsApplication1.UCControl
         private void DrawBackColor(Graphics g)
         {
             int left = 4;
-            int topDivisor = 2;
+            int top = 2;
             Brush brush = new SolidBrush(Color.FromArgb(202, 207, 212));
             Point[] p = new Point[3];
             if (msgtype == MsgType.Reseave)
             {
                 // For received messages the tail points left from x = 0, using (0,4), (4,2) and
                 // (4,8). For sent messages it points right to the far edge, in white.
-                p[0] = new Point(0, topDivisor * 2);
-                p[1] = new Point(left, topDivisor);
-                p[2] = new Point(left, topDivisor * 4);
+                p[0] = new Point(0, top * 2);
+                p[1] = new Point(left, top);
+                p[2] = new Point(left, top * 4);
             }
             else
             {
                 brush.Dispose();
                 brush = new SolidBrush(Color.White);
-                p[0] = new Point(this.Width - left, topDivisor);
-                p[1] = new Point(this.Width - left, topDivisor * 3);
-                p[2] = new Point(this.Width, topDivisor * 2);
+                p[0] = new Point(this.Width - left, top);
+                p[1] = new Point(this.Width - left, top * 3);
+                p[2] = new Point(this.Width, top * 2);
             }
             // Four small ellipses round the corners, and the three rectangles fill the body
             // between them.
-            g.FillEllipse(brush, left, 0, left, topDivisor);
-            g.FillEllipse(brush, this.Width - left * 2, 0, left, topDivisor);
-            g.FillEllipse(brush, this.Width - left * 2, this.Height - topDivisor, left, topDivisor);
-            g.FillEllipse(brush, left, this.Height - topDivisor, left, topDivisor);
-            g.FillRectangle(brush, left, (int)(1.0 / 2 * topDivisor), this.Width - left * 2, this.Height - topDivisor);
-            g.FillRectangle(brush, (int)(left * 1.5), 0, this.Width - left * 3, (int)(1.0 / 2 * topDivisor));
-            g.FillRectangle(brush, (int)(left * 1.5), this.Height - (int)(1.0 / 2 * topDivisor), this.Width - left * 3, (int)(1.0 / 2 * topDivisor));
+            g.FillEllipse(brush, left, 0, left, top);
+            g.FillEllipse(brush, this.Width - left * 2, 0, left, top);
+            g.FillEllipse(brush, this.Width - left * 2, this.Height - top, left, top);
+            g.FillEllipse(brush, left, this.Height - top, left, top);
+            g.FillRectangle(brush, left, (int)(1.0 / 2 * top), this.Width - left * 2, this.Height - top);
+            g.FillRectangle(brush, (int)(left * 1.5), 0, this.Width - left * 3, (int)(1.0 / 2 * top));
+            g.FillRectangle(brush, (int)(left * 1.5), this.Height - (int)(1.0 / 2 * top), this.Width - left * 3, (int)(1.0 / 2 * top));
             g.FillPolygon(brush, p);
             brush.Dispose();
         }

@@ -654,13 +654,13 @@ namespace WindowsApplication1.UCControl
         public int InitWidth()
         {
             Graphics g = this.CreateGraphics();
-            int hh = 0;
+            int width = 0;
             if (MessageLineCount() <= 2)
             {
-                hh = Encoding.Default.GetByteCount(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0]) * charper;
+                width = Encoding.Default.GetByteCount(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0]) * charper;
                 // tmpFont is set only by the constructors taking a Font, and measuring here needs
                 // it.
-                SizeF t = g.MeasureString(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0], tmpFont);
+                SizeF size = g.MeasureString(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0], tmpFont);
 
                 string tmpcontext = msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0];
                 // The padding added to the measured width depends on the first segment's script.
@@ -668,39 +668,39 @@ namespace WindowsApplication1.UCControl
                 // Korean +60, Mongolian +10, Uyghur none, others +30.
                 if (LanguageChange2.getLanguageFromText(tmpcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Chinese)
                 {
-                    if (t.Width < 60)
+                    if (size.Width < 60)
                     {
-                        hh = (int)(t.Width + 40);
+                        width = (int)(size.Width + 40);
                     }
                     else
                     {
-                        hh = (int)(t.Width + 80);
+                        width = (int)(size.Width + 80);
                     }
                 }
                 else if (LanguageChange2.getLanguageFromText(tmpcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Korean)
                 {
-                    hh = (int)(t.Width + 60);
+                    width = (int)(size.Width + 60);
                 }
                 else if (LanguageChange2.getLanguageFromText(tmpcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Mongolian)
                 {
-                    hh = (int)(t.Width + 10);
+                    width = (int)(size.Width + 10);
                 }
                 else if (LanguageChange2.getLanguageFromText(tmpcontext, LangeuageEnum2.Chinese) == LangeuageEnum2.Uyghur)
                 {
-                    hh = (int)(t.Width  );
+                    width = (int)(size.Width  );
                 }
                 else
                 {
-                    hh = (int)(t.Width + 30);
+                    width = (int)(size.Width + 30);
                 }
             }
             else
             {
-                hh = _perlinechar * charper;
+                width = _perlinechar * charper;
                 // Needs the first segment to hold at least _perlinechar characters, while the line
                 // count above is computed in bytes.
-                SizeF t = g.MeasureString(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0].Substring(0, _perlinechar), tmpFont);
-                hh = (int)(t.Width + 10);
+                SizeF size = g.MeasureString(msgContext.Split(new string[] { SplitHandler.splitchar }, System.StringSplitOptions.None)[0].Substring(0, _perlinechar), tmpFont);
+                width = (int)(size.Width + 10);
             }
             if (imgContext != null)
             {
@@ -708,16 +708,16 @@ namespace WindowsApplication1.UCControl
                 // Width.
                 if (imgContext.Width > Width)
                 {
-                    hh = Width;
+                    width = Width;
                 }
                 else
                 {
-                    hh = imgContext.Width;
+                    width = imgContext.Width;
                 }
             }
 
             g.Dispose();
-            return hh;
+            return width;
         }
         /// <summary>
         /// 计算消息占用的行数(除汉字之外)
@@ -979,16 +979,16 @@ namespace WindowsApplication1.UCControl
         /// </summary>
         private void DrawBackColor(Graphics g)
         {
-            int tmp = 4;
-            int tmpheight = 2;
+            int left = 4;
+            int top = 2;
             Brush b = new SolidBrush(reseaveColor);
-            Point[] points = new Point[] { new Point(Width - tmp, tmpheight), new Point(Width - tmp, tmpheight * 4), new Point(Width, tmpheight * 2) };
+            Point[] points = new Point[] { new Point(Width - left, top), new Point(Width - left, top * 4), new Point(Width, top * 2) };
             if (msgtype == MsgType.Reseave)
             {
-                points = new Point[] { new Point(0, tmpheight * 2), new Point(tmp, tmpheight), new Point(tmp, tmpheight * 4) };
+                points = new Point[] { new Point(0, top * 2), new Point(left, top), new Point(left, top * 4) };
             }
-            g.FillRectangle(b, tmp, tmpheight / 2, Width - tmp * 2, panel2.Height - tmpheight);
-            g.FillRectangle(b, tmp * 3 / 2, 0, Width - tmp * 3, panel2.Height);
+            g.FillRectangle(b, left, top / 2, Width - left * 2, panel2.Height - top);
+            g.FillRectangle(b, left * 3 / 2, 0, Width - left * 3, panel2.Height);
             g.FillPolygon(b, points);
             b.Dispose();
         }

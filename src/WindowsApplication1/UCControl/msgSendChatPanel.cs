@@ -753,31 +753,31 @@ namespace WindowsApplication1.UCControl
         /// </summary>
         private void DrawBackColor(Graphics g)
         {
-            int tmp = 4;
-            int tmpheight = 2;
+            int left = 4;
+            int top = 2;
             Brush b = new SolidBrush(Color.White);
             Point[] points = new Point[3];
             if (this.msgtype == MsgType.Reseave)
             {
-                // Received messages point left: (0,4), (4,3) and (4,5), because tmpheight * 3 / 2
-                // = 3 and tmpheight * 5 / 2 = 5.
-                points[0] = new Point(0, tmpheight * 2);
-                points[1] = new Point(tmp, tmpheight * 3 / 2);
-                points[2] = new Point(tmp, tmpheight * 5 / 2);
+                // Received messages point left: (0,4), (4,3) and (4,5), because top * 3 / 2 = 3
+                // and top * 5 / 2 = 5.
+                points[0] = new Point(0, top * 2);
+                points[1] = new Point(left, top * 3 / 2);
+                points[2] = new Point(left, top * 5 / 2);
             }
             else
             {
                 b.Dispose();
                 b = new SolidBrush(Color.White);
                 // Other messages point right: (Width-4,2), (Width-4,8) and (Width,4).
-                points[0] = new Point(Width - tmp, tmpheight);
-                points[1] = new Point(Width - tmp, tmpheight * 4);
-                points[2] = new Point(Width, tmpheight * 2);
+                points[0] = new Point(Width - left, top);
+                points[1] = new Point(Width - left, top * 4);
+                points[2] = new Point(Width, top * 2);
             }
-            g.FillRectangle(b, tmp, (int)(tmpheight * 0.5), this.Width - tmp * 2, panel2.Height);
-            g.FillRectangle(b, (int)(tmp * 1.5), 0, this.Width - tmp * 3, panel2.Height);
+            g.FillRectangle(b, left, (int)(top * 0.5), this.Width - left * 2, panel2.Height);
+            g.FillRectangle(b, (int)(left * 1.5), 0, this.Width - left * 3, panel2.Height);
             // The third rectangle starts one pixel above the control's bottom edge.
-            g.FillRectangle(b, (int)(tmp * 1.5), this.Height - (int)(tmpheight * 0.5), this.Width - tmp * 3, panel2.Height);
+            g.FillRectangle(b, (int)(left * 1.5), this.Height - (int)(top * 0.5), this.Width - left * 3, panel2.Height);
             g.FillPolygon(b, points);
             b.Dispose();
         }
