@@ -256,7 +256,7 @@ namespace Glass
                 
                 // Selected first so the highlight matches the function being reported.
                 tree_all.SelectedNode = node;
-                OnExecFunction(new ExecFunctionEventArgs(node.Name.ToString(), node.Text));
+                OnExecFunction(new ExecFunctionEventArgs(node.Name, node.Text));
             }
         }
 
@@ -270,7 +270,7 @@ namespace Glass
                     return;
                 
                 tree_usr.SelectedNode = node;
-                OnExecFunction(new ExecFunctionEventArgs(node.Name.ToString(), node.Text));
+                OnExecFunction(new ExecFunctionEventArgs(node.Name, node.Text));
             }
         }
     }

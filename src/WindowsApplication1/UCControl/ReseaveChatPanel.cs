@@ -843,8 +843,7 @@ namespace WindowsApplication1.UCControl
 
         private void panel2_Paint(object sender, PaintEventArgs e)
         {
-            Graphics graphics = e.Graphics;
-            DrawBackColor(graphics);
+            DrawBackColor(e.Graphics);
         }
         private void DrawBackColor(Graphics g)
         {

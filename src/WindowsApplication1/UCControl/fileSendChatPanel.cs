@@ -608,8 +608,7 @@ namespace WindowsApplication1.UCControl
 
         private void panel2_Paint(object sender, PaintEventArgs e)
         {
-            Graphics graphics = e.Graphics;
-            this.DrawBackColor(graphics);
+            this.DrawBackColor(e.Graphics);
         }
 
         private void probar_Click(object sender, EventArgs e)

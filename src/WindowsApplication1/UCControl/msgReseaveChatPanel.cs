@@ -585,10 +585,7 @@ namespace WindowsApplication1.UCControl
         /// </summary>
         public int ischarExists(string str)
         {
-            int result = 0;
-
-            result = System.Text.RegularExpressions.Regex.Matches(str, "[a-zA-Z]").Count;
-            return result;
+            return System.Text.RegularExpressions.Regex.Matches(str, "[a-zA-Z]").Count;
 
         }
 
@@ -969,8 +966,7 @@ namespace WindowsApplication1.UCControl
 
         private void panel2_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g1 = e.Graphics;
-            DrawBackColor(g1);
+            DrawBackColor(e.Graphics);
         }
 
         /// <summary>

@@ -743,8 +743,7 @@ namespace WindowsApplication1.UCControl
         /// </summary>
         private void panel2_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = e.Graphics;
-            DrawBackColor(g);
+            DrawBackColor(e.Graphics);
         }
 
         /// <summary>
